@@ -10,7 +10,8 @@ public static class PoolManager
     private static Dictionary<GameObject, GameObject> prefabs = new Dictionary<GameObject, GameObject>();
 
     /// <summary>
-    /// A pooled copy of the prefab, or a new one, placed and activated.
+    /// A pooled copy of the prefab, or a new one, placed and activated; like a new copy, it has no
+    /// parent.
     /// </summary>
     public static GameObject CreateObject(GameObject prefab, Vector3 position, Quaternion rotation)
     {
@@ -18,6 +19,7 @@ public static class PoolManager
         if (pools.TryGetValue(prefab, out Stack<GameObject> pool) && pool.Count > 0)
         {
             go = pool.Pop();
+            go.transform.SetParent(null);
             go.transform.position = position;
             go.transform.rotation = rotation;
         }
