@@ -149,7 +149,8 @@ public static class Scene
                 break;
             case "click":
             case "call":
-                Console.WriteLine("no active object to " + line);
+            case "drag":
+                Console.WriteLine("no such active object or piece: " + line);
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
