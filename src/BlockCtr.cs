@@ -19,7 +19,7 @@ public class BlockCtr : MonoBehaviour
     public GameObject bombGO;
     public GameObject smokeGo;
 
-    private GameObject blcok;
+    private GameObject block;
 
     public AudioClip bombAudioClip;
 
@@ -47,7 +47,7 @@ public class BlockCtr : MonoBehaviour
             timer += Time.deltaTime;
             // Alpha rises with time, so the cell brightens for half a second before being hidden
             // and pooled.
-            blcok.GetComponent<CanvasGroup>().alpha = timer;
+            block.GetComponent<CanvasGroup>().alpha = timer;
             if (timer > 0.5f)
             {
                 transform.SetParent(null);
@@ -61,7 +61,7 @@ public class BlockCtr : MonoBehaviour
             if (twinkleTime > 0.2f)
             {
                 twinkleTime -= Time.deltaTime;
-                blcok.GetComponent<CanvasGroup>().alpha = twinkleTime % 1;
+                block.GetComponent<CanvasGroup>().alpha = twinkleTime % 1;
             }
             else
             {
@@ -79,51 +79,51 @@ public class BlockCtr : MonoBehaviour
 
         this.type = type;
         // Release the previous visual first so reinitialising a pooled cell does not leak it.
-        if (blcok != null)
-            PoolManager.ReleaseObject(blcok);
+        if (block != null)
+            PoolManager.ReleaseObject(block);
         if (isBlock)
         {
             switch (type)
             {
-                case 0: blcok = PoolManager.CreateObject(square0, new Vector3(), transform.rotation);
+                case 0: block = PoolManager.CreateObject(square0, new Vector3(), transform.rotation);
                     break;
                 case 1:
-                    blcok = PoolManager.CreateObject(square1, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square1, new Vector3(), transform.rotation);
                     break;
                 case 2:
-                    blcok = PoolManager.CreateObject(square2, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square2, new Vector3(), transform.rotation);
                     break;
                 case 3:
-                    blcok = PoolManager.CreateObject(square3, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square3, new Vector3(), transform.rotation);
                     break;
                 case 4:
-                    blcok = PoolManager.CreateObject(square4, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square4, new Vector3(), transform.rotation);
                     break;
                 case 5:
-                    blcok = PoolManager.CreateObject(square5, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square5, new Vector3(), transform.rotation);
                     break;
                 // Type -1 is the bomb; any type not listed uses square6.
                 case -1:
-                    blcok = PoolManager.CreateObject(bomb, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(bomb, new Vector3(), transform.rotation);
                     break;
                 default:
-                    blcok = PoolManager.CreateObject(square6, new Vector3(), transform.rotation);
+                    block = PoolManager.CreateObject(square6, new Vector3(), transform.rotation);
                     break;
             }
             gameObject.SetActive(true);
-            blcok.GetComponent<Transform>().SetParent(transform, false);
-            blcok.GetComponent<CanvasGroup>().alpha = 1;
+            block.transform.SetParent(transform, false);
+            block.GetComponent<CanvasGroup>().alpha = 1;
         }
         else
         {
-            blcok = PoolManager.CreateObject(square0, transform.position, transform.rotation);
-            blcok.GetComponent<Transform>().SetParent(transform);
-            blcok.GetComponent<CanvasGroup>().alpha = 0;
+            block = PoolManager.CreateObject(square0, transform.position, transform.rotation);
+            block.transform.SetParent(transform);
+            block.GetComponent<CanvasGroup>().alpha = 0;
         }
 
         // Pooled objects may keep an old scale, so scales and the effect positions are reset on
         // every init.
-        blcok.transform.localScale = new Vector3(1, 1, 1);
+        block.transform.localScale = new Vector3(1, 1, 1);
         bombGO.transform.position = transform.position;
         bombGO.transform.rotation = transform.rotation;
         smokeGo.transform.position = transform.position;
@@ -138,14 +138,14 @@ public class BlockCtr : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases the visual, then the cell; blcok is nulled so a later initBlock does not release it
+    /// Releases the visual, then the cell; block is nulled so a later initBlock does not release it
     /// twice.
     /// </summary>
     public void Hint()
     {
         twinkleTime = 0;
-        PoolManager.ReleaseObject(blcok);
-        blcok = null;
+        PoolManager.ReleaseObject(block);
+        block = null;
         PoolManager.ReleaseObject(gameObject);
     }
 
@@ -161,14 +161,14 @@ public class BlockCtr : MonoBehaviour
     public void StartBomb()
     {
         bombGO.SetActive(true);
-        PoolManager.ReleaseObject(blcok);
-        blcok = null;
+        PoolManager.ReleaseObject(block);
+        block = null;
     }
     public void StartSmoke()
     {
         smokeGo.SetActive(true);
-        PoolManager.ReleaseObject(blcok);
-        blcok = null;
+        PoolManager.ReleaseObject(block);
+        block = null;
     }
     /// <summary>
     /// Animation events in sequence: BombEvent triggers nearby smoke, and BombEndEvent pools the
