@@ -8,44 +8,44 @@ using UnityEngine.UI;
 public class TextAdd : MonoBehaviour
 {
 
-    private int nowSouce;
-    private int toSouce;
+    private int nowScore;
+    private int toScore;
 
     void Start()
     {
 
-        nowSouce = 0;
-        toSouce = 0;
+        nowScore = 0;
+        toScore = 0;
 
     }
     void Update()
     {
 
-        if (Mathf.Abs(toSouce - nowSouce) > 10)
+        if (Mathf.Abs(toScore - nowScore) > 10)
         {
-            nowSouce += 10 * (toSouce > nowSouce ? 1 : -1);
-            GetComponent<Text>().text = nowSouce.ToString();
+            nowScore += 10 * (toScore > nowScore ? 1 : -1);
+            GetComponent<Text>().text = nowScore.ToString();
         }
         else
         {
-            if (toSouce != nowSouce)
+            if (toScore != nowScore)
             {
-                nowSouce = toSouce;
-                GetComponent<Text>().text = nowSouce.ToString();
+                nowScore = toScore;
+                GetComponent<Text>().text = nowScore.ToString();
             }
         }
     }
 
-    public void addToText(int souce)
+    public void addToText(int score)
     {
-        toSouce = souce;
+        toScore = score;
         // Keys are spelled "socre" and "maxSocre"; readers must use the same spelling or they get
         // 0.
-        PlayerPrefs.SetInt("socre", souce);
+        PlayerPrefs.SetInt("socre", score);
         int s = PlayerPrefs.GetInt("maxSocre");
-        if (souce > s)
+        if (score > s)
         {
-            PlayerPrefs.SetInt("maxSocre", souce);
+            PlayerPrefs.SetInt("maxSocre", score);
         }
     }
     /// <summary>
@@ -53,8 +53,8 @@ public class TextAdd : MonoBehaviour
     /// </summary>
     public void setText(int score)
     {
-        nowSouce = score;
-        toSouce = score;
+        nowScore = score;
+        toScore = score;
         GetComponent<Text>().text = score.ToString();
         PlayerPrefs.SetInt("socre", score);
     }
