@@ -32,7 +32,7 @@ public class AdManager : MonoBehaviour {
 
 
     //gameover
-    string isShowIADID = "";
+    string shownIADID = "";
 
     private const string refreshAdId = "YOUR_REFRESH_AD_ID";
     private const string backRewardedAdId = "YOUR_BACK_REWARDED_AD_ID";//按键返回按钮
@@ -128,7 +128,7 @@ public class AdManager : MonoBehaviour {
     {
         if (bannerAD != null)
         {
-            bannerAD.HintBannderAD();
+            bannerAD.HintBannerAD();
         }
     }
     //Gameover之后
@@ -145,7 +145,7 @@ public class AdManager : MonoBehaviour {
         }
 
         // Remembers which full-screen ad id was shown last.
-        isShowIADID = gameoverIAD.ADID;
+        shownIADID = gameoverIAD.ADID;
         gameoverIAD.showAD(action);
     }
 
@@ -165,7 +165,7 @@ public class AdManager : MonoBehaviour {
             return;
         }
 
-        isShowIADID = replyIAD.ADID;
+        shownIADID = replyIAD.ADID;
         replyIAD.showAD(action);
     }
     void CreateReplyIAD()
@@ -184,7 +184,7 @@ public class AdManager : MonoBehaviour {
         // and rebuild.
         if (retryIAD != null)
         {
-            isShowIADID = retryIAD.ADID;
+            shownIADID = retryIAD.ADID;
             retryIAD.showAD(aIAD);
             return;
         }
@@ -255,7 +255,7 @@ public class AdManager : MonoBehaviour {
         rads.AddLast(rewardAD);
     }
 
-    public bool refresRewardISLoad()
+    public bool refreshRewardISLoad()
     {
         if (rewardAD == null)
         {
@@ -302,7 +302,7 @@ public class AdManager : MonoBehaviour {
     {
         if (playIAD != null)
         {
-            isShowIADID = playIAD.ADID;
+            shownIADID = playIAD.ADID;
             playIAD.showAD(aIAD);
             return;
         }
@@ -473,7 +473,6 @@ public class AdManager : MonoBehaviour {
     #endregion IAD
 
     #region RAD
-    #region RAD
     /// <summary>
     /// Rewarded video wrapper; actionLoad fires when an ad becomes ready, actionReward when the
     /// video completes.
@@ -638,8 +637,6 @@ public class AdManager : MonoBehaviour {
     }
     #endregion RAD
 
-    #endregion RAD
-
     #region BAD
     /// <summary>
     /// Banner wrapper; isLoading guards against starting a second load while one is pending.
@@ -722,7 +719,7 @@ public class AdManager : MonoBehaviour {
         /// <summary>
         /// 隐藏广告
         /// </summary>
-        public void HintBannderAD()
+        public void HintBannerAD()
         {
             // Destroys the native view; the next ShowBannerAd reloads from scratch.
             if (ad != null)
@@ -736,7 +733,7 @@ public class AdManager : MonoBehaviour {
         /// <summary>
         /// 隐藏广告
         /// </summary>
-        public void DestoryBannerAD()
+        public void DestroyBannerAD()
         {
             if (ad != null)
             {

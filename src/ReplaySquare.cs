@@ -61,7 +61,7 @@ public class ReplaySquare : MonoBehaviour, IPointerClickHandler
 
     public void ChangCanNotClick()
     {
-        if (canClickNum < 1 && !AdManager.instance.refresRewardISLoad())
+        if (canClickNum < 1 && !AdManager.instance.refreshRewardISLoad())
         {
             canClick = false;
             imgNo.SetActive(true);
@@ -74,7 +74,7 @@ public class ReplaySquare : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void checkClick()
     {
-        if (canClickNum < 1 && !AdManager.instance.refresRewardISLoad())
+        if (canClickNum < 1 && !AdManager.instance.refreshRewardISLoad())
         {
             canClick = false;
             imgNo.SetActive(true);
