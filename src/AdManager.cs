@@ -51,7 +51,7 @@ public class AdManager : MonoBehaviour {
     //游戏失败插页
     IAD gameoverIAD;
     //重新开始圆桌
-    IAD replyIAD;
+    IAD replayIAD;
     IAD retryIAD;
 
     //返回激励
@@ -95,7 +95,7 @@ public class AdManager : MonoBehaviour {
         CreateRewardAD();
         CreateGameoverIAD();
         CreatePlayIAD();
-        CreateReplyIAD();
+        CreateReplayIAD();
         CreateRetryIAD();
     }
 	// Update is called once per frame
@@ -157,21 +157,21 @@ public class AdManager : MonoBehaviour {
     //刷新更新 返回按钮 出生 按钮更新 出生更新
     public void ShowInterstitial(Action action)
     {
-        if (replyIAD == null)
+        if (replayIAD == null)
         {
             action();
 
-            CreateReplyIAD();
+            CreateReplayIAD();
             return;
         }
 
-        shownIADID = replyIAD.ADID;
-        replyIAD.showAD(action);
+        shownIADID = replayIAD.ADID;
+        replayIAD.showAD(action);
     }
-    void CreateReplyIAD()
+    void CreateReplayIAD()
     {
-        replyIAD = new IAD(replayId);
-        iads.AddLast(replyIAD);
+        replayIAD = new IAD(replayId);
+        iads.AddLast(replayIAD);
     }
 
     /// <summary>

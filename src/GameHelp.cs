@@ -163,7 +163,7 @@ public class GameHelp : MonoBehaviour
         textAdd.setText(0);
         gameOver.SetActive(false);
         SetBackSquare(false);
-        PreSquare.instance.replySquare();
+        PreSquare.instance.replaySquare();
     }
 
     void ClearMap()

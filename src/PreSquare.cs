@@ -36,7 +36,7 @@ public class PreSquare : MonoBehaviour
         }
     }
 
-    public void replySquare()
+    public void replaySquare()
     {
         for (int i = 0; i < squares.Length; i++)
         {
@@ -56,7 +56,7 @@ public class PreSquare : MonoBehaviour
     {
         if (System.Array.TrueForAll(squares, item => item == null))
         {
-            replySquare();
+            replaySquare();
         }
         foreach (SquareCtr item in squares)
         {

@@ -42,7 +42,7 @@ public class ReplaySquare : MonoBehaviour, IPointerClickHandler
     /// </summary>
     void RewardedAd()
     {
-        PreSquare.instance.replySquare();
+        PreSquare.instance.replaySquare();
         GameHelp.instance.SetBackSquare(false);
         ChangCanNotClick();
     }
