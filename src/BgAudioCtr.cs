@@ -43,6 +43,6 @@ public class BgAudioCtr : MonoBehaviour
     /// </summary>
     public bool isOpen()
     {
-        return PlayerPrefs.GetInt("playBgVC") == 1 ? true : false;
+        return PlayerPrefs.GetInt("playBgVC") == 1;
     }
 }

@@ -25,7 +25,7 @@ public class CameraAdjust : MonoBehaviour
         Camera c = GetComponent<Camera>();
         // Example: 1600/1560 ≈ 1.026, widening the vertical field of view about 2.6% on taller
         // screens.
-        float ratio = Convert.ToSingle(displayHeight * 1.0f / curHeight);
+        float ratio = displayHeight * 1.0f / curHeight;
         c.fieldOfView = c.fieldOfView * ratio;
     }
     // Update is called once per frame
